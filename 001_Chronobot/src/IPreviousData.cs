@@ -1,0 +1,10 @@
+namespace Chronobot
+{
+    interface IPreviousData
+    {
+        /// <summary>
+        /// Applies this stored data to the given level view.
+        /// </summary>
+        void Run(LevelView l);
+    }
+}
