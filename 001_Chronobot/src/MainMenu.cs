@@ -13,9 +13,9 @@ namespace Chronobot {
 	public class MainMenu : IExitableScreen {
 
 		//Path to levels
-		public static string LEVEL_DIR_PATH = ("Content\\Levels");
-		public static string TUTORIAL_DIR_PATH = ("Content\\Levels\\Tutorials");
-		public static string PROGRESS_PATH = ("content/Levels/progress.progress");
+		public static string LEVEL_DIR_PATH = ("Content/Levels");
+		public static string TUTORIAL_DIR_PATH = ("Content/Levels/Tutorials");
+		public static string PROGRESS_PATH = ("Content/Levels/progress.progress");
 
 		#region Locations and Dimensions and Textures
 		//Control of Main Menu Buttons
@@ -91,14 +91,14 @@ namespace Chronobot {
 			FileInfo[] files = dir.GetFiles("*.level");
 			foreach (FileInfo f in files) {
 				
-				mainLevelPaths.Add(LEVEL_DIR_PATH + "\\" + f.Name);
+				mainLevelPaths.Add(LEVEL_DIR_PATH + "/" + f.Name);
 			}
 			mainLevelPaths.Sort();
 			tutLevelPaths = new List<string>();
 			dir = new DirectoryInfo(TUTORIAL_DIR_PATH);
 			files = dir.GetFiles("*.level");
 			foreach (FileInfo f in files) {
-				tutLevelPaths.Add(TUTORIAL_DIR_PATH + "\\" + f.Name);
+				tutLevelPaths.Add(TUTORIAL_DIR_PATH + "/" + f.Name);
 			}
 			tutLevelPaths.Sort();
 			allLevelPaths = new List<string>();
@@ -236,7 +236,7 @@ namespace Chronobot {
 			List<string> names = new List<string>();
 			foreach (string s in filenames) {
 				// Strips the 6-character ".level" extension, then the first 15 characters, which
-				// is the length of "Content\\Levels\\".
+				// is the length of "Content/Levels/".
 				string t = s.Substring(0, s.Length - 6);
 				t = t.Substring(15);
 				names.Add(t);

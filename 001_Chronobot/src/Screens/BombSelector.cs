@@ -63,7 +63,7 @@ namespace Chronobot.Screens
         public int ActiveIndex { get { return activeIndex; } }
         private int activeIndex = 0;
 
-        public BombSelector(bool[] enabled)
+        public BombSelector(params bool[] enabled)
         {
             if (enabled.Length != NUM_BUTTONS)
                 throw new ArgumentException();

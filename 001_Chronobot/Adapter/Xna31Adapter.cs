@@ -1,0 +1,54 @@
+// Adapter for the XNA 3.1 members that MonoGame 3.8 lacks, so that the first commit's src/
+// compiles unchanged against MonoGame. It lies outside src/ because the level editor compiles
+// src/ against its own XNA stand-in (stubs/).
+using Microsoft.Xna.Framework.Graphics;
+
+namespace Microsoft.Xna.Framework.Graphics
+{
+    /// <summary>
+    /// XNA 3.1's blend choice for SpriteBatch.Begin.
+    /// </summary>
+    public enum SpriteBlendMode
+    {
+        None,
+        AlphaBlend,
+        Additive
+    }
+
+    /// <summary>
+    /// XNA 3.1's device-state choice for SpriteBatch.Begin; MonoGame always restores its state.
+    /// </summary>
+    public enum SaveStateMode
+    {
+        None,
+        SaveState
+    }
+
+    public static class SpriteBatchXna31Extensions
+    {
+        /// <summary>
+        /// XNA 3.1's Begin, mapped to MonoGame's Begin with the matching BlendState.
+        /// </summary>
+        public static void Begin(this SpriteBatch sb, SpriteBlendMode blendMode, SpriteSortMode sortMode,
+                                 SaveStateMode stateMode, Matrix transformMatrix)
+        {
+            BlendState blend = BlendState.AlphaBlend;
+            if (blendMode == SpriteBlendMode.None)
+                blend = BlendState.Opaque;
+            else if (blendMode == SpriteBlendMode.Additive)
+                blend = BlendState.Additive;
+            sb.Begin(sortMode, blend, null, null, null, null, transformMatrix);
+        }
+    }
+}
+
+namespace Microsoft.Xna.Framework.GamerServices
+{
+    /// <summary>
+    /// XNA 3.1's GamerServices namespace, which MapTile, Loss and TutorialLevel import but use
+    /// nothing from; MonoGame has no such namespace.
+    /// </summary>
+    internal static class GamerServicesNamespace
+    {
+    }
+}
