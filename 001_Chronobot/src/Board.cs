@@ -252,6 +252,7 @@ namespace Chronobot {
 			}
 			foreach (Decoy decoy in toDestroy) {
 				decoys.Remove(decoy);
+				TileAtPosition(decoy.Position).RemoveObj(decoy);
 			}
 		
 			List<Bullet> deadBullets = new List<Bullet>();

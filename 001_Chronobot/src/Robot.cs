@@ -277,7 +277,7 @@ namespace Chronobot
                     ConstructorInfo cInfo = currentBomb.GetConstructor(new Type[] { Velocity.GetType(), myBoard.GetType() });
                     Bomb copyOfCurrentBomb = (Bomb)cInfo.Invoke(new object[] { selTile.Center, bd });
                     // Cost is read from a constructed instance, so an instance exists even when
-                    // the drop is unaffordable and is then dropped.
+                    // the drop is unaffordable and is then taken off its tile.
                     if (copyOfCurrentBomb.getCost() <= money.Amount)
                     {
                         // Decoys go to their own list and statistic; all other bomb types share
@@ -298,6 +298,7 @@ namespace Chronobot
                         AI.NotifyBombPlace();
                         try { sb.PlayCue("layBomb"); } catch (Exception ex) { }
                     }
+                    else selTile.RemoveObj(copyOfCurrentBomb);
                 }
             }
 
