@@ -193,6 +193,7 @@ public class BoardTests
         // Its hits begin as the enemy comes onto the decoy's tile.
         Assert.Equal(level.board.TileAtPosition(decoy.Position), level.board.TileAtPosition(e.Position));
         Assert.Empty(level.board.decoys);
+        Assert.False(level.board[6, 3].HasLiveBomb());
         // The enemy then heads on for the base.
         Run(level, 60);
         Assert.True(e.Position.X > decoy.Position.X);
@@ -250,5 +251,21 @@ public class BoardTests
         RunUntil(level, () => second.Destroyed, 600);
         Run(level, 1);
         Assert.True((bool)typeof(Level).GetField("lost", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(level));
+    }
+
+    [Fact]
+    public void BossFearsOnlyTheBombsItIsNotImmuneTo()
+    {
+        Level level = Corridor(true, new List<Type>());
+        AddBomb(level, new CountdownBomb(level.board[8, 3].Center, level.board));
+        MapTile nearBomb = level.board[7, 3];
+        Boss immune = new Boss(level.board[2, 3].Center, Vector2.UnitX, BOUNDS, level.board,
+            new List<Type> { typeof(CountdownBomb) }, new List<Type>());
+        Boss fearful = new Boss(level.board[2, 3].Center, Vector2.UnitX, BOUNDS, level.board,
+            new List<Type>(), new List<Type>());
+
+        Assert.True(new CostEvaluator().Eval(nearBomb, 0) > 0);
+        Assert.True(new BossEvaluator(fearful).Eval(nearBomb, 0) > 0);
+        Assert.Equal(0, new BossEvaluator(immune).Eval(nearBomb, 0));
     }
 }

@@ -34,5 +34,15 @@ public class HudTests
         bot.Update(new GameTime(), board, null);
         hud.Update(null, null);
         Assert.Equal("Health: 200   Lives: 2   Money: $" + (Robot.START_MONEY - CountdownBomb.Cost()), hud.Text);
+
+        // A drop the robot cannot pay for leaves no bomb on its tile.
+        bot.Money.Amount = 0;
+        bot.Position = board[2, 5].Center;
+        for (int i = 0; i < 60; i++)
+        {
+            bot.Controller.WayPoints.Add(bot.Position);
+            bot.Update(new GameTime(), board, null);
+        }
+        Assert.Empty(board[2, 5].Objs);
     }
 }
