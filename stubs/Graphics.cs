@@ -7,25 +7,6 @@ using System.Collections.Generic;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    /// <summary>
-    /// XNA 3.1's blend choice for SpriteBatch.Begin.
-    /// </summary>
-    public enum SpriteBlendMode
-    {
-        None,
-        AlphaBlend,
-        Additive
-    }
-
-    /// <summary>
-    /// XNA 3.1's choice of saving the device state around a SpriteBatch.
-    /// </summary>
-    public enum SaveStateMode
-    {
-        None,
-        SaveState
-    }
-
     public enum SpriteSortMode
     {
         Deferred

@@ -1,29 +1,11 @@
 // Adapter for the XNA 3.1 members that MonoGame 3.8 lacks, so that the first commit's src/
 // compiles unchanged against MonoGame. It lies outside src/ because the level editor compiles
-// src/ against its own XNA stand-in (stubs/).
+// src/ against its own XNA stand-in (stubs/). The enums are in Xna31Enums.cs, which the stand-in
+// compiles too.
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Microsoft.Xna.Framework.Graphics
 {
-    /// <summary>
-    /// XNA 3.1's blend choice for SpriteBatch.Begin.
-    /// </summary>
-    public enum SpriteBlendMode
-    {
-        None,
-        AlphaBlend,
-        Additive
-    }
-
-    /// <summary>
-    /// XNA 3.1's device-state choice for SpriteBatch.Begin; MonoGame always restores its state.
-    /// </summary>
-    public enum SaveStateMode
-    {
-        None,
-        SaveState
-    }
-
     public static class SpriteBatchXna31Extensions
     {
         /// <summary>
