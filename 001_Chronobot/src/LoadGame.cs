@@ -106,13 +106,8 @@ namespace Chronobot {
 			sb.Draw(LevelView.backgrounds[0], new Rectangle(0, 0, GameEngine.GAME_SCREEN_WIDTH, GameEngine.GAME_SCREEN_HEIGHT), Color.White);
 			sb.DrawString(GameEngine.font, "Load a level", new Vector2(LIST_LEFT, LIST_TOP - 2 * ROW_HEIGHT), Color.White, 0, GameEngine.FONT_ORIGIN, GameEngine.FONT_SCALE, SpriteEffects.None, 0);
 			for (int i = 0; i <= levelNames.Count; i++) {
-				Color c;
-				if (i == activeIndex && (i == levelNames.Count || Reached(i)))
-					c = ACTIVE_COLOR;
-				else if (i == levelNames.Count || Reached(i))
-					c = REACHED_COLOR;
-				else
-					c = LOCKED_COLOR;
+				bool live = i == levelNames.Count || Reached(i);
+				Color c = !live ? LOCKED_COLOR : (i == activeIndex ? ACTIVE_COLOR : REACHED_COLOR);
 				string text = i == levelNames.Count ? "Back" : levelNames[i];
 				Rectangle row = RowBounds(i);
 				sb.DrawString(GameEngine.font, text, new Vector2(row.X, row.Y), c, 0, GameEngine.FONT_ORIGIN, GameEngine.FONT_SCALE, SpriteEffects.None, 0);
