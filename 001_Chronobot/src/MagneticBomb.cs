@@ -38,9 +38,12 @@ namespace Chronobot {
 			// Cycles the six animation frames every update, whether or not the bomb has exploded.
 			index = (index + 1) % 6;
 			// An explosion marks the bomb destroyed one update later, so the final Draw is
-			// skipped.
+			// skipped, and releases the enemies in range, also when a chain set it off.
 			if (exploded) {
 				Destroyed = true;
+				foreach (Enemy e in b.enemies)
+					if (InRange(e, radius))
+						e.StoppedByEM = false;
 			} else {
 				timer--;
 				// At 600 frames this expires after 600 updates, about ten seconds at 60 updates

@@ -200,8 +200,8 @@ namespace Chronobot
         {
             foreach (GameObject g in objs)
             {
-                if (g is Bomb)
-                    return !((Bomb)g).Exploded;
+                if (g is Bomb && !((Bomb)g).Exploded)
+                    return true;
             }
             return false;
         }

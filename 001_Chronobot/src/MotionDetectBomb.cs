@@ -7,8 +7,8 @@ using Microsoft.Xna.Framework.Graphics;
 namespace Chronobot
 {
     /// <summary>
-    /// Bomb that blows up when an enemy that can disarm it comes within half a tile, or when an
-    /// enemy touches it while the bot is inside the blast radius.
+    /// Bomb that an enemy able to disarm it sets off harmlessly within half a tile, and that blows
+    /// up when an enemy touches it while the bot is outside the blast radius.
     /// </summary>
     public class MotionDetectBomb : Bomb
     {
@@ -103,14 +103,15 @@ namespace Chronobot
             {
                 foreach (Enemy e in myBoard.enemies)
                 {
-                    // Stops at the first enemy that triggers the bomb; the else branch can set
-                    // exploded without breaking, which has the same effect.
+                    // A disarm spends the bomb without a blast; the else branch can set exploded
+                    // without breaking, which has the same effect as a break.
                     if (InRange(e,myBoard.TileWidth/2) && e.canDisarm(this.GetType()))
                     {
                         exploded = true;
-                        break;
+                        AI.NotifyBombBlow();
+                        return;
                     }
-                    else if (InRange(myBoard.bot, damageRadius) && InRange(e, this.radius))
+                    else if (!InRange(myBoard.bot, damageRadius) && InRange(e, this.radius))
                         exploded = true;
                 }
             }

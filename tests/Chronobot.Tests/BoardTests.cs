@@ -94,7 +94,7 @@ public class BoardTests
     public void EnemiesSteerAroundLiveBombs()
     {
         // From a junction at (5, 7) two equal branches, along rows 4 and 10, join again at (12, 7)
-        // before the base at (14, 7). A proximity bomb (which only goes off with the robot near)
+        // before the base at (14, 7). A proximity bomb (which only goes off when a tank touches it)
         // guards the upper branch.
         List<MapPoint> path = new List<MapPoint>();
         for (int x = 3; x <= 14; x++)
@@ -137,16 +137,30 @@ public class BoardTests
     }
 
     [Fact]
-    public void ProximityBombGoesOffWhenAnEnemyComesOntoItWithTheRobotNear()
+    public void ProximityBombGoesOffWhenAnEnemyComesOntoItWithTheRobotAway()
     {
         Level level = Corridor(true, new List<Type>());
         MotionDetectBomb bomb = AddBomb(level, new MotionDetectBomb(level.board[6, 3].Center, level.board));
-        level.board.bot.Position = bomb.Position;
         Enemy e = AddEnemy(level, 3, 3);
 
         RunUntil(level, () => bomb.Exploded, 400);
         Assert.True(e.Destroyed);
         Assert.Equal(1, level.board.statPack.killedByProx);
+    }
+
+    [Fact]
+    public void ATankThatDisarmsAProximityBombSetsItOffHarmlessly()
+    {
+        Level level = Corridor(true, new List<Type>());
+        MotionDetectBomb bomb = AddBomb(level, new MotionDetectBomb(level.board[6, 3].Center, level.board));
+        level.board.enemies.Add(new Boss(level.board[3, 3].Center, Vector2.UnitX, BOUNDS, level.board,
+            new List<Type>(), new List<Type> { typeof(MotionDetectBomb) }));
+        Enemy beside = new Enemy(level.board[3, 3].Center - new Vector2(20, 0), Vector2.UnitX, BOUNDS, level.board);
+        level.board.enemies.Add(beside);
+
+        RunUntil(level, () => bomb.Exploded, 400);
+        Assert.False(beside.Destroyed);
+        Assert.Equal(0, level.board.statPack.killedByProx);
     }
 
     [Fact]
@@ -165,6 +179,34 @@ public class BoardTests
         Assert.False(e.StoppedByEM);
         Assert.True(e.Position.X > held.X);
         Assert.True(e.EverStoppedByEM);
+    }
+
+    [Fact]
+    public void EMBombSetOffByABlastReleasesItsEnemies()
+    {
+        Level level = Corridor(true, new List<Type>());
+        Enemy e = AddEnemy(level, 3, 3);
+        MagneticBomb em = AddBomb(level, new MagneticBomb(level.board[6, 3].Center, level.board));
+        Run(level, 200);
+        Assert.True(e.StoppedByEM);
+
+        // Within the countdown bomb's blast, while the enemy is not.
+        AddBomb(level, new CountdownBomb(level.board[7, 3].Center, level.board));
+        RunUntil(level, () => em.Destroyed, CountdownBomb.TIMER_FRAMES + 2);
+        Assert.False(e.Destroyed);
+        Assert.False(e.StoppedByEM);
+    }
+
+    [Fact]
+    public void ANewBombOnRubbleIsALiveBomb()
+    {
+        Level level = Corridor(true, new List<Type>());
+        AddBomb(level, new CountdownBomb(level.board[8, 3].Center, level.board));
+        Run(level, CountdownBomb.TIMER_FRAMES);
+        Assert.False(level.board[8, 3].HasLiveBomb());
+
+        AddBomb(level, new MotionDetectBomb(level.board[8, 3].Center, level.board));
+        Assert.True(level.board[8, 3].HasLiveBomb());
     }
 
     [Fact]
