@@ -9,12 +9,13 @@ namespace Microsoft.Xna.Framework.Graphics
     public static class SpriteBatchXna31Extensions
     {
         /// <summary>
-        /// XNA 3.1's Begin, mapped to MonoGame's Begin with the matching BlendState.
+        /// XNA 3.1's Begin, mapped to MonoGame's Begin with the matching BlendState. XNA 3.1's
+        /// AlphaBlend blends straight alpha, as the content is built (PremultiplyAlpha=False).
         /// </summary>
         public static void Begin(this SpriteBatch sb, SpriteBlendMode blendMode, SpriteSortMode sortMode,
                                  SaveStateMode stateMode, Matrix transformMatrix)
         {
-            BlendState blend = BlendState.AlphaBlend;
+            BlendState blend = BlendState.NonPremultiplied;
             if (blendMode == SpriteBlendMode.None)
                 blend = BlendState.Opaque;
             else if (blendMode == SpriteBlendMode.Additive)

@@ -497,20 +497,19 @@ namespace Chronobot
                                     allowedEnemyTypes.Add(t1);
                             }
                             // Any failure here, such as no non-boss enemy types (Next(0) gives 0
-                            // and ElementAt throws) or a spawn tile on the board edge, silently
-                            // skips this spawn.
+                            // and ElementAt throws), silently skips this spawn.
                             try
                             {
                                 Type[] types = { typeof(Vector2), typeof(Vector2), typeof(Rectangle), typeof(Board) };
                                 ConstructorInfo info = allowedEnemyTypes.ElementAt(rand.Next(allowedEnemyTypes.Count)).GetConstructor(types);
                                 List<Vector2> neighbors = new List<Vector2>();
-                                if (board[tile.X + 1, tile.Y].IsPassable)
+                                if (board.TilePassable(tile.X + 1, tile.Y))
                                     neighbors.Add(Vector2.UnitX);
-                                if (board[tile.X - 1, tile.Y].IsPassable)
+                                if (board.TilePassable(tile.X - 1, tile.Y))
                                     neighbors.Add(-Vector2.UnitX);
-                                if (board[tile.X, tile.Y + 1].IsPassable)
+                                if (board.TilePassable(tile.X, tile.Y + 1))
                                     neighbors.Add(Vector2.UnitY);
-                                if (board[tile.X, tile.Y - 1].IsPassable)
+                                if (board.TilePassable(tile.X, tile.Y - 1))
                                     neighbors.Add(-Vector2.UnitY);
 
                                 // The enemy starts facing a random passable neighbour; a spawn

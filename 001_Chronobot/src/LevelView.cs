@@ -215,10 +215,10 @@ namespace Chronobot
                 oldBot.Controller.WayPoints.Clear();
                 l.board.bot = oldBot;
                 botHealth.CurrentHealth = oldBot.MyHealth.CurrentHealth;
-                // The bonus added here is overwritten on the next line; carried money is raised to
-                // at least 30000, so 12000 becomes 30000 and 45000 stays 45000.
-                botMoney.Amount += BONUS_MONEY;
+                // Carried money is raised to at least 30000, then the bonus is added, so 12000
+                // becomes 40000 and 45000 becomes 55000.
                 botMoney.Amount = oldBot.Money.Amount < MIN_LEVEL_MONEY ? MIN_LEVEL_MONEY : oldBot.Money.Amount;
+                botMoney.Amount += BONUS_MONEY;
                 l.board.bot.Money.Amount = botMoney.Amount;
                 l.board.bot.MyHealth.CurrentHealth = botHealth.CurrentHealth;
             }       

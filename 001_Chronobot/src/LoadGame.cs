@@ -86,7 +86,9 @@ namespace Chronobot {
 						exited = true;
 					else if (Reached(activeIndex)) {
 						bool tutorial = levelPaths[activeIndex].StartsWith(MainMenu.TUTORIAL_DIR_PATH);
-						childScreen = new LevelView(levelPaths, activeIndex, tutorial, sb);
+						// As the main menu does, the level goes on into its own list alone.
+						List<string> list = levelPaths.FindAll(p => p.StartsWith(MainMenu.TUTORIAL_DIR_PATH) == tutorial);
+						childScreen = new LevelView(list, list.IndexOf(levelPaths[activeIndex]), tutorial, sb);
 					}
 				}
 			}

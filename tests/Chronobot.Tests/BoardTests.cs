@@ -91,6 +91,18 @@ public class BoardTests
     }
 
     [Fact]
+    public void ASpawnPointOnTheBoardsEdgeSpawnsEnemies()
+    {
+        List<MapPoint> path = new List<MapPoint> { new MapPoint(0, 3), new MapPoint(1, 3), new MapPoint(2, 3) };
+        Level level = Freeze(new Level(new MapPath(path, new List<MapPoint> { new MapPoint(0, 3) },
+            new List<MapPoint> { new MapPoint(2, 3) }), 20,
+            new List<Victory>(), new List<Loss>(), new List<Type> { typeof(Enemy) }, new List<Type>()));
+
+        Run(level, 1);
+        Assert.Single(level.board.enemies);
+    }
+
+    [Fact]
     public void EnemiesSteerAroundLiveBombs()
     {
         // From a junction at (5, 7) two equal branches, along rows 4 and 10, join again at (12, 7)

@@ -2,7 +2,9 @@ using Chronobot;
 using Chronobot.Screens;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using System.Collections.Generic;
+using System.Reflection;
 using Xunit;
 
 public class HudTests
@@ -44,5 +46,20 @@ public class HudTests
             bot.Update(new GameTime(), board, null);
         }
         Assert.Empty(board[2, 5].Objs);
+    }
+
+    [Fact]
+    public void NumberKeysSelectTheBombButtonsInOrder()
+    {
+        BombSelector selector = new BombSelector(true, true, true, true, true);
+        FieldInfo lastKeys = typeof(BombSelector).GetField("lastState", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        // A key acts on release: down in the last frame, up in this one.
+        lastKeys.SetValue(selector, new KeyboardState(Keys.D2));
+        selector.Update(new GameTime(), null);
+        Assert.Equal(1, selector.ActiveIndex);
+        lastKeys.SetValue(selector, new KeyboardState(Keys.D3));
+        selector.Update(new GameTime(), null);
+        Assert.Equal(2, selector.ActiveIndex);
     }
 }

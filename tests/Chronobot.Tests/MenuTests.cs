@@ -108,7 +108,7 @@ public class MenuTests : IClassFixture<MenuFixture>, IDisposable
     }
 
     [Fact]
-    public void StartPlaysTheMainLevelsInOrderAndRecordsEachInTheProgressFile()
+    public void StartPlaysTheMainLevelsInOrderWithTheBonusAndRecordsEachInTheProgressFile()
     {
         MainMenu menu = new MainMenu();
         ClickButton(menu, "startBounds");
@@ -118,6 +118,7 @@ public class MenuTests : IClassFixture<MenuFixture>, IDisposable
 
         Click(menu, 400, 300); // closes the briefing
         Level level = Get<Level>(view, "l");
+        level.board.bot.Money.Amount = 12000;
         KillWin kills = level.VicSetList.SelectMany(s => s.VicConds).OfType<KillWin>().Single();
         for (int i = 0; i < kills.Req; i++)
             level.board.NotifyEnemyKilled(new Enemy(Vector2.Zero, Vector2.UnitX, new Rectangle(0, 0, 800, 600), level.board), null);
@@ -127,6 +128,8 @@ public class MenuTests : IClassFixture<MenuFixture>, IDisposable
         Click(menu, 325, 350); // its continue button
         Assert.Equal(LEVEL2, Playing(view));
         Assert.Equal(new[] { LEVEL1, LEVEL2 }, Progress());
+        // Raised to the 30000 floor, then the 10000 bonus.
+        Assert.Equal(40000, Get<Level>(view, "l").board.bot.Money.Amount);
     }
 
     [Fact]
@@ -143,6 +146,8 @@ public class MenuTests : IClassFixture<MenuFixture>, IDisposable
         Click(menu, 200, 125);
         LevelView view = Assert.IsType<LevelView>(Get<object>(load, "childScreen"));
         Assert.Equal(LEVEL1, Playing(view));
+        // It goes on through the main levels alone, as Start does.
+        Assert.Equal(new[] { LEVEL1, LEVEL2 }, Get<List<string>>(view, "levels"));
     }
 
     [Fact]

@@ -161,12 +161,11 @@ namespace Chronobot.Screens
            }
            else if (kbState.IsKeyUp(Keys.D2) && lastState.IsKeyDown(Keys.D2))
            {
-               // Keys 2 and 3 map to buttons 2 and 1, not in index order.
-               if (buttonEnabled[2]) activeIndex = 2;
+               if (buttonEnabled[1]) activeIndex = 1;
            }
            else if (kbState.IsKeyUp(Keys.D3) && lastState.IsKeyDown(Keys.D3))
            {
-               if (buttonEnabled[1]) activeIndex = 1;
+               if (buttonEnabled[2]) activeIndex = 2;
            }
            else if (kbState.IsKeyUp(Keys.D4) && lastState.IsKeyDown(Keys.D4))
            {
