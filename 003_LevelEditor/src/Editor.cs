@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 using Microsoft.Xna.Framework;
@@ -48,6 +49,14 @@ namespace LevelEditor
         internal DemoLevel demoLevel;
 
         private GraphicsDevice device;
+
+        /// <summary>
+        /// The level last opened, and what its win and enemy rows showed then: what a row cannot
+        /// show (win sets joined by OR, several waves of a type, a wave's lists) is saved from the
+        /// opened level while its rows still show that.
+        /// </summary>
+        private Level opened;
+        private Dictionary<UserControl, string> shownOnOpen = new Dictionary<UserControl, string>();
 
         public Editor()
         {
@@ -398,7 +407,11 @@ namespace LevelEditor
                 {
                     enemyTypes.Add(row.MyType);
                 }
-                if (row.N2 > 0)
+                if (ShowsOpened(row))
+                {
+                    waves.AddRange(opened.Waves.FindAll(w => w.TroopType == row.MyType));
+                }
+                else if (row.N2 > 0)
                 {
                     EnemyWave wave = new EnemyWave();
                     wave.SpawnTimes = row.N1;
@@ -417,7 +430,15 @@ namespace LevelEditor
             }
 
             Level level = new Level(mapPath, NumTilesX, victories, losses, enemyTypes, bombTypes, briefing.Text);
-            level.VicSetList.Add(new AndVicCondSet(victories));
+            // An empty set would hold at once, and the game reads its first condition.
+            if (victoryRows.All(ShowsOpened))
+            {
+                level.VicSetList.AddRange(opened.VicSetList);
+            }
+            else if (victories.Count > 0)
+            {
+                level.VicSetList.Add(new AndVicCondSet(victories));
+            }
             level.LossSetList.Add(new AndLossCondSet(losses));
             level.Waves = waves;
 
@@ -488,6 +509,27 @@ namespace LevelEditor
 
             briefing.Text = level.Message;
             preview.Invalidate();
+
+            opened = level;
+            shownOnOpen.Clear();
+            foreach (UserControl row in victoryRows.Concat(enemyRows))
+            {
+                shownOnOpen[row] = Shown(row);
+            }
+        }
+
+        private static string Shown(UserControl row)
+        {
+            return row.Checked + " " + row.N1 + " " + row.N2;
+        }
+
+        /// <summary>
+        /// Whether the row shows what OpenLevel put in it; false before a level is opened.
+        /// </summary>
+        private bool ShowsOpened(UserControl row)
+        {
+            string shown;
+            return shownOnOpen.TryGetValue(row, out shown) && shown == Shown(row);
         }
 
         private static UserControl RowOf(UserControl[] rows, System.Type type)

@@ -155,5 +155,53 @@ namespace LevelEditor.Tests
                              opened.bombRows.Where(r => r.Checked).Select(r => r.MyType.Name));
             }
         }
+
+        [Fact]
+        public void ALevelSavedWithNoWinConditionPlays()
+        {
+            PaintLevel(editor);
+            editor.SaveLevel(file);
+
+            Level level = LevelSerializer.Load(file);
+            level.Update(new Microsoft.Xna.Framework.GameTime(), null);
+        }
+
+        /// <summary>
+        /// What the game reads of a level besides its map: win sets, waves with their lists, enemy
+        /// and bomb types, briefing.
+        /// </summary>
+        private static string Describe(Level level)
+        {
+            return string.Join(" | ", level.VicSetList.Select(set => string.Join(" & ", set.VicConds.Select(v => v.ObjectiveMessage()))))
+                + "; " + string.Join(", ", level.Waves.Select(w => w.TroopType.Name + " " + w.SpawnTimes + " " + w.WaveSize + " "
+                    + string.Join(" ", w.Immunities.Select(t => t.Name)) + " / " + string.Join(" ", w.CanDisableTypes.Select(t => t.Name))))
+                + "; " + level.HasDumbEnemy + level.HasScoutEnemy + level.HasShootingEnemy + level.HasBosses
+                + "; " + level.ProximityEnabled + level.EMEnabled + level.TeleportEnabled + level.DecoyEnabled
+                + "; " + level.Message;
+        }
+
+        [Fact]
+        public void OpenThenSaveKeepsTheLevelAndARowsChangeReachesTheFile()
+        {
+            string levels = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_Chronobot/Content/Levels");
+            foreach (string shipped in new[] { "Tutorials/Tutorial01.level", "Level01.level", "Level02.level" })
+            {
+                string path = System.IO.Path.Combine(levels, shipped);
+                editor.OpenLevel(path);
+                editor.SaveLevel(file);
+                Assert.Equal(Describe(LevelSerializer.Load(path)), Describe(LevelSerializer.Load(file)));
+            }
+
+            // Level02: its OR sets and its commander tank's lists go with the rows that change.
+            Row(editor.victoryRows, typeof(TimeWin)).N1 = 60;
+            Row(editor.enemyRows, typeof(Boss)).N2 = 2;
+            editor.SaveLevel(file);
+            Level level = LevelSerializer.Load(file);
+            Assert.Equal(new[] { "TimeWin", "BossWin" }, level.VicSetList.Single().VicConds.Select(v => v.GetType().Name));
+            Assert.Equal(60, level.VicSetList.Single().VicConds.OfType<TimeWin>().Single().GetTimeReq());
+            EnemyWave boss = level.Waves.Single(w => w.TroopType == typeof(Boss));
+            Assert.Equal(2, boss.WaveSize);
+            Assert.Empty(boss.Immunities);
+        }
     }
 }
