@@ -103,9 +103,10 @@ namespace Chronobot
             {
                 foreach (Enemy e in myBoard.enemies)
                 {
-                    // A disarm spends the bomb without a blast; the else branch can set exploded
-                    // without breaking, which has the same effect as a break.
-                    if (InRange(e,myBoard.TileWidth/2) && e.canDisarm(this.GetType()))
+                    // The first enemy that triggers the bomb decides: a disarm spends it without
+                    // a blast, and once the else branch has set exploded a later disarm no longer
+                    // counts.
+                    if (!exploded && InRange(e,myBoard.TileWidth/2) && e.canDisarm(this.GetType()))
                     {
                         exploded = true;
                         AI.NotifyBombBlow();
