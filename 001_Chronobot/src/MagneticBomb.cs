@@ -41,9 +41,7 @@ namespace Chronobot {
 			// skipped, and releases the enemies in range, also when a chain set it off.
 			if (exploded) {
 				Destroyed = true;
-				foreach (Enemy e in b.enemies)
-					if (InRange(e, radius))
-						e.StoppedByEM = false;
+				ReleaseEnemies();
 			} else {
 				timer--;
 				// At 600 frames this expires after 600 updates, about ten seconds at 60 updates
@@ -51,10 +49,7 @@ namespace Chronobot {
 				if (timer < 1) {
 					exploded = true;
 					AI.NotifyBombBlow();
-					foreach ( Enemy e in b.enemies) {
-						if(InRange(e,radius))
-							e.StoppedByEM = false;
-					}
+					ReleaseEnemies();
 				} else {
 					DoEffect(sb);
 				}
@@ -99,11 +94,18 @@ namespace Chronobot {
 				// On disarm, every enemy in range is released, including ones this loop had just
 				// stopped.
 				if (exploded) {
-					foreach (Enemy e in myBoard.enemies)
-						if (InRange(e, radius))
-							e.StoppedByEM = false;
+					ReleaseEnemies();
 				}
 			}
+		}
+
+		/// <summary>
+		/// Lets go of every enemy within the bomb's radius.
+		/// </summary>
+		private void ReleaseEnemies() {
+			foreach (Enemy e in myBoard.enemies)
+				if (InRange(e, radius))
+					e.StoppedByEM = false;
 		}
 
 		public override int getCost() {
