@@ -305,9 +305,13 @@ namespace Microsoft.Xna.Framework.Graphics
     /// <summary>
     /// A vertex layout set on the device before user primitives are drawn.
     /// </summary>
-    public class VertexDeclaration
+    public class VertexDeclaration : IDisposable
     {
         public VertexDeclaration(GraphicsDevice graphicsDevice, VertexElement[] elements)
+        {
+        }
+
+        public void Dispose()
         {
         }
     }

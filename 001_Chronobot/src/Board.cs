@@ -300,6 +300,7 @@ namespace Chronobot {
 			enemies.Clear();
 			bases.Clear();
 			bullets.Clear();
+			decoys.Clear();
 			foreach (MapTile tile in tiles) {
 				tile.Reset();
 			}
@@ -478,6 +479,7 @@ namespace Chronobot {
 				}
 			}
 			workingPaths.Sort(Path.HeuristicComparison);
+			terminalPaths.Sort(Path.Comparison);
 
 			foreach (Path path in workingPaths) {
 

@@ -578,6 +578,7 @@ namespace Chronobot
             catch (Exception e)
             {
                 System.Console.WriteLine("Error loading level! Message is : " + e.Message);
+                throw;
             }
 
             // The board and spawn tiles are rebuilt here because they are not saved; they are

@@ -17,13 +17,12 @@ namespace Chronobot
         /// <returns></returns>
         public static Level Load(string path)
         {
-            // The stream is closed only when the read succeeds; an exception leaves it open and
-            // passes to the caller.
-            FileStream fs = File.OpenRead(path);
-            Reader r = new Reader(fs);
-            Level l = r.Read<Level>();
-            fs.Close();
-            return l;
+            // The stream is closed also when the read fails; the exception passes to the caller.
+            using (FileStream fs = File.OpenRead(path))
+            {
+                Reader r = new Reader(fs);
+                return r.Read<Level>();
+            }
         }
 
         /// <summary>
@@ -34,10 +33,11 @@ namespace Chronobot
             List<string> list = new List<string>();
             try
             {
-                FileStream fs = File.OpenRead(path);
-                Reader r = new Reader(fs);
-                r.ReadStringList(list);
-                fs.Close();
+                using (FileStream fs = File.OpenRead(path))
+                {
+                    Reader r = new Reader(fs);
+                    r.ReadStringList(list);
+                }
             }
             catch (Exception) { }
             return list;
@@ -45,9 +45,8 @@ namespace Chronobot
 
         public static void Save(Level level, string path)
         {
-            // OpenWrite does not truncate, so writing less data than the file already holds leaves
-            // old bytes at the end.
-            FileStream fs = File.OpenWrite(path);
+            // Create truncates, so no old bytes are left after a shorter level.
+            FileStream fs = File.Create(path);
             Writer w = new Writer(fs);
             w.WriteItem<Level>(level);
             fs.Close();
@@ -55,7 +54,7 @@ namespace Chronobot
 
         public static void SaveProgress(List<string> prog, string path)
         {
-            FileStream fs = File.OpenWrite(path);
+            FileStream fs = File.Create(path);
             Writer w = new Writer(fs);
             w.WriteStringList(prog);
             fs.Close();

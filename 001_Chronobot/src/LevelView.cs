@@ -31,6 +31,7 @@ namespace Chronobot
         int currLevel;
         bool back;
         bool skipKeyWasUp;
+        bool restartKeyWasUp;
         internal static Texture2D[] backgrounds;
         static Texture2D tutBackground;
 
@@ -194,6 +195,9 @@ namespace Chronobot
             // Continue fires once per press: both keys must be released before another press
             // counts.
             skipKeyWasUp = (!Keyboard.GetState().IsKeyDown(Keys.F2) || !Keyboard.GetState().IsKeyDown(Keys.LeftShift));
+            // Restart, too, fires once per press of R.
+            bool pressedRestart = Keyboard.GetState().IsKeyDown(Keys.R) && restartKeyWasUp;
+            restartKeyWasUp = !Keyboard.GetState().IsKeyDown(Keys.R);
 //update money:            
             if (Keyboard.GetState().IsKeyDown(Keys.M) && Keyboard.GetState().IsKeyDown(Keys.N) && Keyboard.GetState().IsKeyDown(Keys.Y))
             {
@@ -225,7 +229,7 @@ namespace Chronobot
             else
             {
                 //restart
-                if (l.Back || Keyboard.GetState().IsKeyDown(Keys.R))
+                if (l.Back || pressedRestart)
                 {
                     initCurrLevel(sb);
                     l.board.bot.MyHealth.CurrentHealth = botHealth.CurrentHealth;

@@ -61,7 +61,6 @@ namespace Chronobot {
             foreach (MapPoint m in this.baseLocations) {
                 str += "(" + m.X + "," + m.Y + ")\n";
             }
-            str += "Base Locations:\n";
             return str;
 
         }

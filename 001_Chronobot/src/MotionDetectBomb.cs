@@ -131,12 +131,12 @@ namespace Chronobot
                 }
                 foreach (Bomb b in myBoard.bombs)
                 {
-                    // Decoys are never chained; countdown bombs are set off at once, other bombs
-                    // explode on their own next update.
+                    // Decoys are never chained; countdown and proximity bombs are set off at once,
+                    // other bombs act on their own next update.
                     if ( !(b is Decoy) && InRange(b,damageRadius) && !b.Exploded)
                     {
                         b.Exploded = true;
-                        if ( b is CountdownBomb)
+                        if ( b is CountdownBomb || b is MotionDetectBomb)
                             b.DoEffect(sb);
                     }
                 }

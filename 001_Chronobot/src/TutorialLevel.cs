@@ -89,6 +89,7 @@ namespace Chronobot
         void initLesson(Lesson newLesson) {
             // Each new lesson must have its own message dismissed before it can finish or fail.
             messageDismissed = false; //reset this thing
+            curLesson = newLesson;
             switch(curLesson) {
                 case Lesson.START:
                     break;

@@ -71,7 +71,7 @@ namespace LevelEditor
 
         public void Resize(int newNumTilesX)
         {
-            Chronobot.Board newB = new Chronobot.Board(newNumTilesX, new Rectangle(0, 0, 800, 600));
+            Chronobot.Board newB = new Chronobot.Board(newNumTilesX, new Rectangle(0, 0, editor.WorldWidth, editor.WorldHeight));
             // Carries the current board's path onto the new board before the old one is replaced.
             newB.SetProperties(b.GetPath());
             b = newB;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -442,8 +441,6 @@ namespace LevelEditor
             level.LossSetList.Add(new AndLossCondSet(losses));
             level.Waves = waves;
 
-            // LevelSerializer opens without truncating, so an older, longer file is removed first.
-            File.Delete(path);
             LevelSerializer.Save(level, path);
         }
 

@@ -28,6 +28,7 @@ namespace LevelEditor
         public void Dispose()
         {
             effect.Dispose();
+            decl.Dispose();
         }
 
         /// <summary>

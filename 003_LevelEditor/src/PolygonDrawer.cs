@@ -36,6 +36,7 @@ namespace LevelEditor
         public void Dispose()
         {
             effect.Dispose();
+            decl.Dispose();
         }
 
         public void DrawPolygons(Vector2 position, float angle, float scale, Texture2D texture, VertexPositionTexture[] vertices, Color tint, SpriteBlendMode blendMode)

@@ -161,6 +161,23 @@ public class BoardTests
     }
 
     [Fact]
+    public void AProximityBombSetOffByAnothersBlastBlastsToo()
+    {
+        Level level = Corridor(true, new List<Type>());
+        AddBomb(level, new MotionDetectBomb(level.board[6, 3].Center, level.board));
+        MotionDetectBomb chained = AddBomb(level, new MotionDetectBomb(level.board[7, 3].Center, level.board));
+        Enemy onFirst = AddEnemy(level, 6, 3);
+        // In the chained bomb's blast radius, but neither on it nor in the first one's radius.
+        Enemy nearSecond = new Enemy(chained.Position + new Vector2(30, 0), Vector2.UnitX, BOUNDS, level.board);
+        level.board.enemies.Add(nearSecond);
+
+        Run(level, 2);
+        Assert.True(onFirst.Destroyed);
+        Assert.True(nearSecond.Destroyed);
+        Assert.Equal(2, level.board.statPack.killedByProx);
+    }
+
+    [Fact]
     public void ATankThatDisarmsAProximityBombSetsItOffHarmlessly()
     {
         Level level = Corridor(true, new List<Type>());

@@ -133,6 +133,29 @@ public class MenuTests : IClassFixture<MenuFixture>, IDisposable
     }
 
     [Fact]
+    public void HoldingRRestartsTheLevelOnce()
+    {
+        MethodInfo setKeys = typeof(Keyboard).GetMethod("SetKeys", BindingFlags.NonPublic | BindingFlags.Static);
+        MainMenu menu = new MainMenu();
+        ClickButton(menu, "startBounds");
+        LevelView view = Assert.IsType<LevelView>(Get<object>(menu, "childScreen"));
+        Level first = Get<Level>(view, "l");
+        try
+        {
+            setKeys.Invoke(null, new object[] { new List<Keys> { Keys.R } });
+            menu.Update(new GameTime(), sb);
+            Level restarted = Get<Level>(view, "l");
+            Assert.NotSame(first, restarted);
+            menu.Update(new GameTime(), sb);
+            Assert.Same(restarted, Get<Level>(view, "l"));
+        }
+        finally
+        {
+            setKeys.Invoke(null, new object[] { new List<Keys>() });
+        }
+    }
+
+    [Fact]
     public void LoadStartsOnlyTheLevelsInTheProgressFile()
     {
         ClickButton(new MainMenu(), "startBounds"); // enters Level01

@@ -57,6 +57,48 @@ public class SerializationTests
         Assert.Equal(typeof(CountdownBomb), Assert.Single(w.CanDisableTypes));
     }
 
+    static Level Straight(string message)
+    {
+        MapPath mp = new MapPath(new List<MapPoint> { new MapPoint(2, 5), new MapPoint(3, 5) },
+            new List<MapPoint> { new MapPoint(2, 5) }, new List<MapPoint> { new MapPoint(3, 5) });
+        return new Level(mp, 20, new List<Victory>(), new List<Loss>(), new List<Type>(), new List<Type>(), message);
+    }
+
+    /// <summary>
+    /// Fails while another stream still holds the file open.
+    /// </summary>
+    static void OpenAlone(string file)
+    {
+        new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+    }
+
+    [Fact]
+    public void SavingOverALongerLevelLeavesNoOldBytes()
+    {
+        string file = System.IO.Path.GetTempFileName();
+        string fresh = System.IO.Path.GetTempFileName();
+        LevelSerializer.Save(Straight(new string('x', 500)), file);
+        LevelSerializer.Save(Straight("short"), file);
+        LevelSerializer.Save(Straight("short"), fresh);
+
+        Assert.Equal(File.ReadAllBytes(fresh), File.ReadAllBytes(file));
+        File.Delete(file);
+        File.Delete(fresh);
+    }
+
+    [Fact]
+    public void ATruncatedLevelFailsToLoadAndIsClosed()
+    {
+        string file = System.IO.Path.GetTempFileName();
+        LevelSerializer.Save(Straight("Hold the line."), file);
+        byte[] bytes = File.ReadAllBytes(file);
+        File.WriteAllBytes(file, bytes.Take(bytes.Length - 4).ToArray());
+
+        Assert.ThrowsAny<Exception>(() => LevelSerializer.Load(file));
+        OpenAlone(file);
+        File.Delete(file);
+    }
+
     [Fact]
     public void ProgressListReadsBackAndMissingFileIsEmpty()
     {
@@ -65,6 +107,11 @@ public class SerializationTests
 
         LevelSerializer.SaveProgress(progress, file);
         Assert.Equal(progress, LevelSerializer.LoadString(file));
+
+        // A broken file reads as far as it goes and is closed.
+        File.WriteAllBytes(file, File.ReadAllBytes(file).Take(20).ToArray());
+        LevelSerializer.LoadString(file);
+        OpenAlone(file);
 
         File.Delete(file);
         Assert.Empty(LevelSerializer.LoadString(file));

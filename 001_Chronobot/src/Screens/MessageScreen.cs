@@ -53,16 +53,16 @@ namespace Chronobot.Screens
                 separateLines.Add(line);
             }
             int spacing = separateLines.Count < 2 ? 0 : separateLines.Count - 1;
-            // Vertical centring: total block height is lineHeight per line plus LINE_SPACING
-            // between lines. Example: 3 lines of height 20 in a 300-high area give 300/2 - (60 +
-            // 20)/2 = 110 for the first line.
-            int h = bounds.Height / 2 - (lineHeight * separateLines.Count + spacing * LINE_SPACING) / 2;
+            // Vertical centring in the bounds: total block height is lineHeight per line plus
+            // LINE_SPACING between lines. Example: 3 lines of height 20 in a 300-high area give
+            // 300/2 - (60 + 20)/2 = 110 below its top for the first line.
+            int h = bounds.Y + bounds.Height / 2 - (lineHeight * separateLines.Count + spacing * LINE_SPACING) / 2;
             foreach (String lineToDraw in separateLines)
             {
                 Console.WriteLine(lineToDraw);
                 // Each line is centred on its own measured width, so the lines stay centred even
                 // when their lengths differ.
-                int x_position = bounds.Width / 2 - (int)(GameEngine.font.MeasureString(lineToDraw).X * scale / 2);
+                int x_position = bounds.X + bounds.Width / 2 - (int)(GameEngine.font.MeasureString(lineToDraw).X * scale / 2);
                 linePositions.Add(new Vector2(x_position, h));
                 h += (lineHeight + LINE_SPACING);
             }
