@@ -7,7 +7,7 @@ cd "$(dirname "$0")"
 export ALSOFT_DRIVERS=${ALSOFT_DRIVERS:-null}
 
 dotnet tool restore
-dotnet build 001_Chronobot/Chronobot.csproj
+dotnet build Chronobot/Chronobot.csproj
 dotnet test tests/Chronobot.Tests
 
 dotnet build tests/LevelEditor.Tests/LevelEditor.Tests.csproj

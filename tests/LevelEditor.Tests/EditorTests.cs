@@ -183,7 +183,7 @@ namespace LevelEditor.Tests
         [Fact]
         public void OpenThenSaveKeepsTheLevelAndARowsChangeReachesTheFile()
         {
-            string levels = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../001_Chronobot/Content/Levels");
+            string levels = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../Chronobot/Content/Levels");
             foreach (string shipped in new[] { "Tutorials/Tutorial01.level", "Level01.level", "Level02.level" })
             {
                 string path = System.IO.Path.Combine(levels, shipped);

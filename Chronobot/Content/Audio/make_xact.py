@@ -12,7 +12,7 @@ import os
 import struct
 import sys
 
-# Every cue the game plays or gets (grep -e PlayCue -e GetCue 001_Chronobot/src); add new ones here.
+# Every cue the game plays or gets (grep -e PlayCue -e GetCue Chronobot/src); add new ones here.
 MUSIC_CUES = ["menuMusic", "levelMusic", "tutorialMusic"]
 EFFECT_CUES = ["victory", "loss", "layBomb", "gotShot", "bombSelectOpen", "explode", "shoot"]
 
