@@ -27,12 +27,12 @@ namespace Chronobot
         private static Texture2D bossimage1,bossimage2;
 
 
-        public Boss(Vector2 pos, Vector2 direction, Rectangle b, Board bd, List<Type> i, List<Type> d)
+        public Boss(Vector2 pos, Vector2 direction, Rectangle b, Board bd, List<Type> immunities, List<Type> disarms)
             : base(pos, direction, b, bd)
         {
             ai = new AI(new List<MapTile>(), this);
-            immunities = i;
-            disarms = d;
+            this.immunities = immunities;
+            this.disarms = disarms;
             health = BOSS_HEALTH;
             damage = BOSS_BULLET_DAMAGE;
             attackRecharge = 0;

@@ -8,9 +8,9 @@ namespace Chronobot
         
         public override bool checkWin(Level l)
         {
-            Board.Statistics board = l.board.statPack;
+            Board.Statistics stats = l.board.statPack;
             // Won as soon as any bomb has been set off by another bomb's blast.
-            return board.bombsDestroyedByChain > 0;
+            return stats.bombsDestroyedByChain > 0;
            
         }
 

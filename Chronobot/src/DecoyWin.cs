@@ -8,10 +8,10 @@ namespace Chronobot
         
         public override bool checkWin(Level l)
         {
-            Board.Statistics board = l.board.statPack;
+            Board.Statistics stats = l.board.statPack;
             // Won once at least one decoy has been used and more than five enemies, six or more,
             // have been killed.
-            return board.decoysUsed > 0 && board.enemiesKilled > 5;
+            return stats.decoysUsed > 0 && stats.enemiesKilled > 5;
            
         }
 

@@ -13,8 +13,8 @@ namespace Chronobot {
         public EMWin() { }
 
         public override bool checkWin(Level l) {
-            Board.Statistics thisBoard = l.board.statPack;
-            return thisBoard.killedAfterEM > NUM_ENEMY_KILLED_AFTER_EM;
+            Board.Statistics stats = l.board.statPack;
+            return stats.killedAfterEM > NUM_ENEMY_KILLED_AFTER_EM;
         }
 
         public override void SaveState(Writer w) { }

@@ -79,9 +79,9 @@ namespace Chronobot
             catch (Exception) { }
             // Entering a level saves it to the progress list before loading, so the player can
             // start from it later.
-            string l = levels.ElementAt<string>(currLevel);
-            SaveProgress(l);
-            this.l = LevelSerializer.Load(l);
+            string levelPath = levels.ElementAt<string>(currLevel);
+            SaveProgress(levelPath);
+            this.l = LevelSerializer.Load(levelPath);
             
 
             // Alternates between the two backgrounds on each load, including restarts.

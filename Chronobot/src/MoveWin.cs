@@ -16,14 +16,14 @@ namespace Chronobot {
         /// tile center, so revisits don't count twice.
         /// </summary>
         public override bool checkWin(Level l) {
-            Board.Statistics b = l.board.statPack;
+            Board.Statistics stats = l.board.statPack;
             MapTile t = l.board.TileAtPosition(l.board.bot.Position);
-            if (t.IsSpawnPoint && !b.targetPointsReached.Contains(t.Center))
-                b.targetPointsReached.Add(t.Center);
+            if (t.IsSpawnPoint && !stats.targetPointsReached.Contains(t.Center))
+                stats.targetPointsReached.Add(t.Center);
 
             // Wins once the visited count reaches the number of spawn points; a board with no
             // spawn points wins at once.
-            return (b.targetPointsReached.Count >= l.board.spawnPoints.Count);
+            return (stats.targetPointsReached.Count >= l.board.spawnPoints.Count);
         }
 
         /// <summary>

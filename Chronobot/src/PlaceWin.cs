@@ -15,14 +15,14 @@ namespace Chronobot {
         /// point counts once however many bombs it gets.
         /// </summary>
         public override bool checkWin(Level l) {
-            Board.Statistics b = l.board.statPack;
+            Board.Statistics stats = l.board.statPack;
             foreach (Bomb bomb in l.board.bombs) {
                 MapTile t = l.board.TileAtPosition(bomb.Position);
-                if (t.IsSpawnPoint && !b.targetBombPlaced.Contains(t.Center))
-                    b.targetBombPlaced.Add(t.Center);
+                if (t.IsSpawnPoint && !stats.targetBombPlaced.Contains(t.Center))
+                    stats.targetBombPlaced.Add(t.Center);
             }
 
-            return (b.targetBombPlaced.Count >= l.board.spawnPoints.Count);
+            return (stats.targetBombPlaced.Count >= l.board.spawnPoints.Count);
         }
 
         /// <summary>

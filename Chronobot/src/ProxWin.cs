@@ -17,8 +17,8 @@ namespace Chronobot {
         public ProxWin() { }
 
         public override bool checkWin(Level l) {
-            Board.Statistics thisBoard = l.board.statPack;
-            return thisBoard.killedByProx > NUM_ENEMY_KILLED_BY_PROX;
+            Board.Statistics stats = l.board.statPack;
+            return stats.killedByProx > NUM_ENEMY_KILLED_BY_PROX;
         }
 
         public override void SaveState(Writer w) { }

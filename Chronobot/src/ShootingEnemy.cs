@@ -48,13 +48,13 @@ namespace Chronobot
                 Vector2 relative = myBoard.bot.Position - Position;
                 // The same direction is kept twice: one copy scaled to bullet speed, the other to
                 // the turret length so the bullet starts at the barrel tip.
-                Vector2 velocity = Vector2.Normalize(relative);
+                Vector2 barrelOffset = Vector2.Normalize(relative);
                 relative.Normalize();
                 relative *= BULLET_SPEED;/*bullet's speed*/
                 // With scale 0.1 and a 200-pixel turret texture, the bullet spawns 20 pixels from
                 // the tank centre toward the bot.
-                velocity *= scale * turret.Width;/*bullet position same of turret*/
-                myBoard.bullets.Add(new Bullet(Position + velocity, relative, myBoard, damage));
+                barrelOffset *= scale * turret.Width;/*bullet position same of turret*/
+                myBoard.bullets.Add(new Bullet(Position + barrelOffset, relative, myBoard, damage));
                 coolDownFrameCounter = CooldownTime();
                 // A missing or failing sound cue must not stop the shot; the error is swallowed.
                 try

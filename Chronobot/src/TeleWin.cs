@@ -8,9 +8,9 @@ namespace Chronobot {
         public TeleWin() { }
 
         public override bool checkWin(Level l) {
-            Board.Statistics thisBoard = l.board.statPack;
+            Board.Statistics stats = l.board.statPack;
             // Wins after more than two teleported enemies, so three are required.
-            return thisBoard.enemiesTeleported > 2;
+            return stats.enemiesTeleported > 2;
         }
 
         public override void SaveState(Writer w) { }
