@@ -132,7 +132,7 @@ namespace Chronobot {
 			this.numTileX = numTileX;
 			// Rows are the height divided by the tile width, truncated. With 800x600 and 30
 			// columns, the tile width is about 26.67, which gives 22 rows.
-			this.numTileY = (int)(bounds.Height / (((float)bounds.Width) / ((float)numTileX)));
+			this.numTileY = (int)(bounds.Height / ((float)bounds.Width / numTileX));
 
 			this.tileWidth = bounds.Width / numTileX;
 			this.tileHeight = bounds.Height / numTileY;

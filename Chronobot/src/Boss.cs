@@ -83,7 +83,7 @@ namespace Chronobot
         {
             // Smoke grows with damage taken: at 100 of 300 health lost it is (int)(3*100/300)=1,
             // and at zero health 3.
-            makeGenericSmoke((int)((float)MAX_SMOKE * (BOSS_HEALTH - health) / (float) BOSS_HEALTH),Vector2.Zero);
+            makeGenericSmoke((int)((float)MAX_SMOKE * (BOSS_HEALTH - health) / BOSS_HEALTH),Vector2.Zero);
             base.Update(t, b, sb);
         }
 
@@ -92,8 +92,7 @@ namespace Chronobot
            Texture2D body = firstTex ? bossimage1 : bossimage2;
             Draw(spriteBatch, body);
             origin = new Vector2(1150f / body.Width, turret.Height / 2);
-            Vector2 relative = new Vector2(Position.X, Position.Y);
-            spriteBatch.Draw(turret, relative, null, Color.White, turretRotation, origin, 0.1f * myBoard.ScaleFactor, SpriteEffects.None, 0f);
+            spriteBatch.Draw(turret, Position, null, Color.White, turretRotation, origin, 0.1f * myBoard.ScaleFactor, SpriteEffects.None, 0f);
         }
       /// <summary>
       /// Fires every 60 frames instead of the ShootingEnemy default of 300.

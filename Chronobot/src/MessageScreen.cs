@@ -118,7 +118,7 @@ namespace Chronobot {
 				// A single word ending in a colon is drawn as a title, in a highlight colour at
 				// 2/3 scale instead of 4/9, though its height was measured at the regular scale.
 				if (!outputMessages[i].Contains(' ') && outputMessages[i].EndsWith(":")) {
-					c = new Color((byte)250, (byte)255, (byte)176);
+					c = new Color(250, 255, 176);
 					scale = this.scale * SCALE_TITLE;
 				}
 				sb.DrawString(messageFont, outputMessages[i], positions[i], c, 0, Vector2.Zero, scale, SpriteEffects.None, 0);  

@@ -163,9 +163,7 @@ namespace Chronobot
                     // while loop finite; at speed 4 the step is 4 * 0.1 * 60 = 24.
                     float wayStep = Math.Max(1f, Velocity.Length() * 0.1f * 60);
                     Vector2 deltaStep = wayStep * delta;
-                    Vector2 pos = new Vector2();
-                    pos.X = dst.X;
-                    pos.Y = dst.Y;
+                    Vector2 pos = dst;
                     while (dist > 0)
                     {
                         spriteBatch.Draw(wayTexture, pos, null, Color.White, 0f, wayTextureOrigin, wayScale, 0, 0);
@@ -196,7 +194,7 @@ namespace Chronobot
 
             float scaleFactor = scale * SHADOW_SCALE;
                     // Draw chronobot.
-            spriteBatch.Draw(shipTexture, shadowPosition, null, shadowColor, rotation, shipTextureOrigin, (float)scaleFactor, 0, 0);
+            spriteBatch.Draw(shipTexture, shadowPosition, null, shadowColor, rotation, shipTextureOrigin, scaleFactor, 0, 0);
 
             Color drawColor = DEFAULT_NORMAL_TINT;
             if (invincibleTimer > 0)
@@ -206,7 +204,7 @@ namespace Chronobot
                 drawColor.A = (byte) ((1f*(INVINCIBLE_TIME - invincibleTimer)/(INVINCIBLE_TIME))*255);
             }
 
-            spriteBatch.Draw(shipTexture, Position, null, drawColor, rotation, shipTextureOrigin, (float)scale, 0, 0);
+            spriteBatch.Draw(shipTexture, Position, null, drawColor, rotation, shipTextureOrigin, scale, 0, 0);
 
 
             // Draw propellers
@@ -224,9 +222,9 @@ namespace Chronobot
 
             relPropellerPosLeft = (relPropellerPosLeft - Position)*scale + Position;
             relPropellerPosRight = (relPropellerPosRight - Position)*scale + Position;
-            spriteBatch.Draw(propeller, relPropellerPosLeft, null, drawColor, propellerRot, new Vector2(propeller.Width/2, propeller.Height/2), (float)scale, 0, 0);
+            spriteBatch.Draw(propeller, relPropellerPosLeft, null, drawColor, propellerRot, new Vector2(propeller.Width/2, propeller.Height/2), scale, 0, 0);
             // Right propeller spins the opposite way to the left one.
-            spriteBatch.Draw(propeller, relPropellerPosRight, null, drawColor, -propellerRot, new Vector2(propeller.Width/2, propeller.Height/2), (float)scale, 0, 0);
+            spriteBatch.Draw(propeller, relPropellerPosRight, null, drawColor, -propellerRot, new Vector2(propeller.Width/2, propeller.Height/2), scale, 0, 0);
 
 
             spriteBatch.End();
@@ -296,7 +294,7 @@ namespace Chronobot
                         cooldown_period = COOLDOWN_PERIOD;
                         money.Amount -= copyOfCurrentBomb.getCost();
                         AI.NotifyBombPlace();
-                        try { sb.PlayCue("layBomb"); } catch (Exception ex) { }
+                        try { sb.PlayCue("layBomb"); } catch (Exception) { }
                     }
                     else selTile.RemoveObj(copyOfCurrentBomb);
                 }
@@ -380,7 +378,7 @@ namespace Chronobot
 
             MyHealth.CurrentHealth += deltaHealth;
 
-            try { if (deltaHealth < 0) sb.PlayCue("gotShot"); } catch (Exception ex) { }
+            try { if (deltaHealth < 0) sb.PlayCue("gotShot"); } catch (Exception) { }
 
             if (MyHealth.CurrentHealth < 1)
             {

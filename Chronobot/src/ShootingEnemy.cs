@@ -82,8 +82,7 @@ namespace Chronobot
             Texture2D body = firstTex ? texture1 : texture2;
             Draw(spriteBatch, body);
             origin = new Vector2(1150f / texture1.Width, turret.Height / 2);
-            Vector2 relative = new Vector2(Position.X, Position.Y);
-            spriteBatch.Draw(turret, relative, null, Color.White, turretRotation, origin, scale * myBoard.ScaleFactor, SpriteEffects.None, 0f);
+            spriteBatch.Draw(turret, Position, null, Color.White, turretRotation, origin, scale * myBoard.ScaleFactor, SpriteEffects.None, 0f);
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace Chronobot.Screens
                     
                     MouseMapped.SetPosition((int)center.X, (int)center.Y);
                     
-                    try { sb.PlayCue("bombSelectOpen"); } catch (Exception ex) {}
+                    try { sb.PlayCue("bombSelectOpen"); } catch (Exception) {}
                 }
                 previouslyUnpaused = false;
 
