@@ -215,7 +215,7 @@ namespace Chronobot {
 		public void Update(GameTime t, SoundBank soundBank) {
 			// Time advances by a fixed 1/60 second per call, whatever GameTime reports, so
 			// SecondsPassed assumes one call per 60 Hz frame.
-			statPack.secondsPassed += (1f / 60f);
+			statPack.secondsPassed += (1f / GameObject.FRAMES_PER_SECOND);
 			bot.Update(t,this,soundBank);
 
 			// Destroyed objects are gathered first and removed afterwards, because removing from a
@@ -844,7 +844,7 @@ namespace Chronobot {
 					Texture2D t = textures[textureIndex];
 					Vector2 origin = new Vector2(t.Width/2, t.Height/2);
 					// Path textures are drawn at two thirds of their size, times the board scale.
-					sb.Draw(t, tile.Center, null, Color.White, 0f, origin, 0.66f * ScaleFactor, SpriteEffects.None, 0f);
+					sb.Draw(t, tile.Center, null, Color.White, 0f, origin, MapTile.scale * ScaleFactor, SpriteEffects.None, 0f);
 					if (tile.IsBase)
 					{
 						// The base sprite is scaled to 30 pixels wide before the board scale is

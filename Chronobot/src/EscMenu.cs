@@ -51,7 +51,7 @@ namespace Chronobot {
         /// Fixed 800x600 layout; ScaleMatrix in Draw maps it to the real window, so all bounds are
         /// in these units.
         /// </summary>
-        static Rectangle entireScreen = new Rectangle(0, 0, 800, 600);
+        static Rectangle entireScreen = new Rectangle(0, 0, GameEngine.GAME_SCREEN_WIDTH, GameEngine.GAME_SCREEN_HEIGHT);
 
         /// <summary>
         /// INVALID_INDEX means the cursor is over neither button, so none is highlighted.

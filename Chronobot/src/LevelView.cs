@@ -131,7 +131,7 @@ namespace Chronobot
                 obj.AppendLine(this.l.Message);
                 obj.Append(" LINE_BREAK LINE_BREAK ");
             }
-            introSceen = new MessageScreen(obj.ToString(), new Rectangle(0, 0, 800, 600),Color.White,0.7f);
+            introSceen = new MessageScreen(obj.ToString(), new Rectangle(0, 0, GameEngine.GAME_SCREEN_WIDTH, GameEngine.GAME_SCREEN_HEIGHT),Color.White,0.7f);
             childScreens.Add(introSceen);
 
             // Health and money are captured only on the first load; later loads reuse the values
@@ -171,7 +171,7 @@ namespace Chronobot
                 texture = tutBackground;
             else texture = backgrounds[bgNum];
 
-            sb.Draw(texture, new Rectangle(0, 0, 800, 600), Color.White);
+            sb.Draw(texture, new Rectangle(0, 0, GameEngine.GAME_SCREEN_WIDTH, GameEngine.GAME_SCREEN_HEIGHT), Color.White);
             sb.End();
 
             l.Draw(sb);

@@ -56,7 +56,7 @@ namespace Chronobot {
 		private Rectangle loadBounds = new Rectangle(LOAD_LEFT, BUTTON_TOP, LOAD_WIDTH, BUTTON_HEIGHT);
 		private Rectangle tutorialBounds = new Rectangle(TUTORIAL_LEFT, BUTTON_TOP, TUTORIAL_WIDTH, BUTTON_HEIGHT);
 		private Rectangle exitBounds = new Rectangle(EXIT_LEFT, BUTTON_TOP, EXIT_WIDTH, BUTTON_HEIGHT);
-		private Rectangle entireScreen = new Rectangle(0, 0, 800, 600);
+		private Rectangle entireScreen = new Rectangle(0, 0, GameEngine.GAME_SCREEN_WIDTH, GameEngine.GAME_SCREEN_HEIGHT);
 		#endregion
 
 		//The index of the current overlay.

@@ -88,7 +88,7 @@ namespace Chronobot
             {
                 spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None, GameEngine.ScaleMatrix);
                 Vector2 origin = new Vector2(rubbleTex.Width * 0.5f, rubbleTex.Height * 0.5f);
-                float texScale = (myBoard.ScaleFactor*70) / rubbleTex.Width;
+                float texScale = (myBoard.ScaleFactor*CountdownBomb.EXPLOSION_SCREEN_SIZE) / rubbleTex.Width;
                 Color transl = Color.White;
                 // Rubble alpha fades linearly: 150 frames left of 300 gives 127.
                 transl.A = (byte) ( 255 * explodingFrames / EXPLODING_FRAMES);

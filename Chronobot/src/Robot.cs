@@ -161,7 +161,7 @@ namespace Chronobot
 
                     // Dot spacing grows with speed but never drops under one unit, which keeps the
                     // while loop finite; at speed 4 the step is 4 * 0.1 * 60 = 24.
-                    float wayStep = Math.Max(1f, Velocity.Length() * 0.1f * 60);
+                    float wayStep = Math.Max(1f, Velocity.Length() * 0.1f * FRAMES_PER_SECOND);
                     Vector2 deltaStep = wayStep * delta;
                     Vector2 pos = dst;
                     while (dist > 0)

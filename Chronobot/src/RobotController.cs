@@ -94,7 +94,7 @@ namespace Chronobot
                 float distance = Vector2.Distance(bot.Position, wayPoint);
                 // A waypoint is consumed only when the bot is within 3 units and may drop a bomb;
                 // otherwise it waits there.
-                if (distance < 3 && bot.CanDropBomb())
+                if (distance < Robot.ACCEPTABLE_DIST_FROM_GOAL && bot.CanDropBomb())
                 {
                     droppedBomb = true;
                     wayPoints.RemoveAt(0);

@@ -72,9 +72,9 @@ namespace Chronobot.Screens
 
             // Centered on an 800x600 layout; the center is kept at least 127 units from each edge
             // so the button ring stays on screen.
-            center = 0.5f * new Vector2(800, 600);
+            center = 0.5f * new Vector2(GameEngine.GAME_SCREEN_WIDTH, GameEngine.GAME_SCREEN_HEIGHT);
             int border = 127;
-            centerBounds = new Rectangle(border, border, 800 - 2 * border, 600 - 2 * border);
+            centerBounds = new Rectangle(border, border, GameEngine.GAME_SCREEN_WIDTH - 2 * border, GameEngine.GAME_SCREEN_HEIGHT - 2 * border);
             previouslyUnpaused = true;
             lastState = Keyboard.GetState();
         }
