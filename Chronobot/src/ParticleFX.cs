@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
@@ -29,10 +31,10 @@ namespace Chronobot
         /// </summary>
         private const float SEC_PER_FRAME = 1f / 60f;
 
-        private static System.Random rand = new System.Random();
+        private static Random rand = new Random();
 
-        private System.Collections.Generic.List<Particle> particles = new System.Collections.Generic.List<Particle>();
-        private System.Collections.Generic.List<Particle> particlesAdditive = new System.Collections.Generic.List<Particle>();
+        private List<Particle> particles = new List<Particle>();
+        private List<Particle> particlesAdditive = new List<Particle>();
 
         /// <summary>
         /// Each spread is a full range centred on the base value: the base plus spread times a
@@ -81,9 +83,9 @@ namespace Chronobot
         /// Dead particles are collected first and removed afterwards, because removing from a List
         /// during foreach throws.
         /// </summary>
-        private static void Update(System.Collections.Generic.List<Particle> list)
+        private static void Update(List<Particle> list)
         {
-            System.Collections.Generic.List<Particle> deadParticles = new System.Collections.Generic.List<Particle>();
+            List<Particle> deadParticles = new List<Particle>();
             foreach (Particle p in list)
             {
                 p.curAge += SEC_PER_FRAME;
@@ -112,7 +114,7 @@ namespace Chronobot
             Draw(sb, particlesAdditive);
             sb.End();
         }
-        private static void Draw(SpriteBatch sb, System.Collections.Generic.List<Particle> list)
+        private static void Draw(SpriteBatch sb, List<Particle> list)
         {
                 Color myColor = new Color();
                 foreach (Particle p in list)
