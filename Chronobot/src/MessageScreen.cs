@@ -84,11 +84,11 @@ namespace Chronobot {
 
 			// Offset that centers the block; a box 300 high holding 100 pixels of text starts
 			// lines at 100.
-			int i = (int) (bounds.Height / 2f - heightFinder / 2f);
+			int topOffset = (int) (bounds.Height / 2f - heightFinder / 2f);
 			outputMessages = currentOutputMessages.ToArray();
 			positions = currPositions.ToArray();
 			for (int count = 0; count < positions.Length; count++) {
-				positions[count].Y += i;
+				positions[count].Y += topOffset;
 			}
 		}
 		
