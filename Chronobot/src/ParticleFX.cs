@@ -29,7 +29,7 @@ namespace Chronobot
         /// Assumes a fixed 60 Hz update. Ages advance by this step rather than by real elapsed
         /// time.
         /// </summary>
-        private const float SEC_PER_FRAME = 1f / 60f;
+        private const float SEC_PER_FRAME = 1f / GameObject.FRAMES_PER_SECOND;
 
         private static Random rand = new Random();
 
